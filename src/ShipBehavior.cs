@@ -88,6 +88,8 @@ public class ShipBehavior : MonoBehaviour
     /// </summary>
     private void AddBrokenItems()
     {
+        _activeBrokenItemsList.Clear();
+        _fixedItemsList.Clear();
         int amountOfBrokenItems = Random.Range(0, 4);
         for (int i = 0; i <= amountOfBrokenItems; i++)
         {
