@@ -179,7 +179,7 @@ public static class GameScene
 
     private static void ItemHeld(GameObject panel, string side, Type script, BrokenItemsSO[] items)
     {
-        GameObject held = Make(side + " Item Held", panel, 0f, 0f, typeof(Image), script);
+        GameObject held = Make(side + " Held Item", panel, 0f, 0f, typeof(Image), script);
         held.GetComponent<Image>().sprite = Art("Empty Frame");
         Set(held.GetComponent<UIItemHeld>(), "_brokenSOList", items.ToList());
         Set(held.GetComponent<UIItemHeld>(), "_emptyFrame", held.GetComponent<Image>().sprite);
