@@ -183,13 +183,10 @@ namespace UnityEngine
 
         internal static void Disable(GameObject gameObject)
         {
-            if (gameObject._inScene)
+            foreach (Component component in gameObject._components.ToList())
             {
-                foreach (Component component in gameObject._components.ToList())
-                {
-                    Send(component, "OnDisable", null);
-                    _routines.RemoveAll(r => r.owner == component);
-                }
+                Send(component, "OnDisable", null);
+                _routines.RemoveAll(r => r.owner == component);
             }
         }
 
