@@ -65,6 +65,7 @@ public class CrateBehavior : MonoBehaviour
             {
                 _keyInteractPrompt.SetActive(false);
                 _activePlayer = null;
+                _buttonCounter = 0;
                 _keyObjectPrompt.SetActive(false);
             }
         }
@@ -77,6 +78,7 @@ public class CrateBehavior : MonoBehaviour
             {
                 _keyInteractPrompt.SetActive(false);
                 _activePlayer = null;
+                _buttonCounter = 0;
                 _keyObjectPrompt.SetActive(false);
             }
 

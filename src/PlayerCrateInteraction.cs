@@ -39,8 +39,14 @@ public class PlayerCrateInteraction : PlayerInteraction
     {
         if (col.CompareTag("Crate"))
         {
-            _activeCrate = null;
-            _nearestCrate = null;
+            if (col.gameObject == _activeCrate)
+            {
+                _activeCrate = null;
+            }
+            if (col.gameObject == _nearestCrate)
+            {
+                _nearestCrate = null;
+            }
         }
     }
     // //---------------------------END OF UNITY FUNCS---------------------------//

@@ -57,6 +57,10 @@ public class ShipBehavior : MonoBehaviour
         {
             this.transform.localRotation = Quaternion.Euler(0, 180, 0);
         }
+        else
+        {
+            this.transform.localRotation = Quaternion.Euler(0, 0, 0);
+        }
         LTSeq seq = LeanTween.sequence();
 
         seq.append(() =>

@@ -28,6 +28,7 @@ public class TimeManager : MonoBehaviour
     private System.TimeSpan time;
     private bool _hasGameStarted;
     private bool _isTimeRunningOut;
+    private bool _hasRoundEnded;
 
     public static TimeManager instance { get; private set; }
     private void Awake()
@@ -82,12 +83,12 @@ public class TimeManager : MonoBehaviour
 
         }
 
-        // Outside the countdown branch, so EndRound is raised every frame once time reaches zero,
-        // not just once.
-        if (_roundDuration <= 0)
+        // Fires once, on the first frame time reaches zero.
+        if ((_roundDuration <= 0) && (_hasRoundEnded == false))
         {
             // Get Event.Invoke EndRound()
             GameManage.instance.EndRound();
+            _hasRoundEnded = true;
         }
     }
 

@@ -99,7 +99,7 @@ public class UIShipBehavior : MonoBehaviour
             }
             else return;
         }
-        else
+        else if (_hasGameStarted)
         {
             _patienceValue = _patienceValueInitial;
             GameManage.instance.SubtractScore();

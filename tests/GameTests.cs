@@ -117,22 +117,22 @@ public class GameTests
     }
 
     /// <summary>
-    /// Repairs the ship docked at the right (the "Right SP" ship, on the left ship panel), checking
-    /// after each item that just as many icons are ticked.
+    /// Repairs the ship at the dock at dockX, shown on the given ship panel (the "Right SP" ship is on
+    /// the left one), checking after each item that just as many icons are ticked.
     /// </summary>
-    private string RepairRightShip()
+    private string RepairShip(string panel, float dockX)
     {
         string played = "";
-        List<string> needed = Look().Where(s => s.Name.StartsWith("Left Item ")).Select(s => s.What).ToList();
+        List<string> needed = Look().Where(s => s.Name.StartsWith(panel + " Item ")).Select(s => s.What).ToList();
         Assert.InRange(needed.Count, 1, 4);
         for (int i = 0; i < needed.Count; i++)
         {
             Fetch(needed[i]);
             Assert.Equal(needed[i], Find("Left Held Item").What);
-            GoTo(4f, 2.2f);
+            GoTo(dockX, 2.2f);
             played += Play("p1 Interact", "wait 0.1");
             Assert.Contains("Tinker 1", played);
-            Assert.Equal(i + 1, Look().Count(s => s.Name.StartsWith("Left Item ") && s.What == "Fixed"));
+            Assert.Equal(i + 1, Look().Count(s => s.Name.StartsWith(panel + " Item ") && s.What == "Fixed"));
             Assert.Equal("Empty Frame", Find("Left Held Item").What);
         }
         return played;
@@ -141,6 +141,8 @@ public class GameTests
     [Fact]
     public void CountdownShowsItsSpritesThenStartsTheRound()
     {
+        int subtracted = 0;
+        GameManage.instance.EventSubtractScore += () => subtracted++;
         string played = Play("wait 0.5");
         var sprites = new List<string>();
         for (int i = 0; i < 4; i++)
@@ -155,11 +157,14 @@ public class GameTests
         Assert.Equal(2, Count(played, "plays Ship Land"));
         Play("wait 0.6");
         Assert.Null(Find("Countdown"));
+        Assert.Equal(0, subtracted);
     }
 
     [Fact]
     public void TimerCountsDownPlaysFastMusicOnceAndEndsTheRound()
     {
+        int ended = 0;
+        GameManage.instance.EventEndRound += () => ended++;
         Play("wait 3.6");
         Assert.Equal("01:59", Find("Timer").What);
         Assert.DoesNotContain("Fast Music", Play("wait 58"));
@@ -169,6 +174,7 @@ public class GameTests
         Play("p1 Movement 1 0", "wait 1");
         Assert.Equal("00:00", Find("Timer").What);
         Assert.Equal(stopped.X, Find("Player 1 Sprite").X);
+        Assert.Equal(1, ended);
     }
 
     [Fact]
@@ -224,6 +230,14 @@ public class GameTests
         Play("wait 0.1");
         Assert.Null(Find("Wing Key 4"));
         Assert.Contains("Audio plays Pip", Play("p1 Interact"));
+
+        keys = Enumerable.Range(1, 4).Select(k => Find("Wing Key " + k).What).ToList();
+        Play("p1 Dpad" + keys[0], "p1 Dpad" + keys[1]);
+        GoTo(0f, -3f);
+        GoTo(0f, -1f);
+        Play("p1 Interact");
+        keys = Enumerable.Range(1, 4).Select(k => Find("Wing Key " + k).What).ToList();
+        Assert.DoesNotContain("Error", Play(keys.Select(k => "p1 Dpad" + k).ToArray()));
     }
 
     [Fact]
@@ -250,7 +264,7 @@ public class GameTests
     public void RepairedShipScoresLeavesAndIsReplaced()
     {
         Play("wait 6");
-        string played = RepairRightShip() + Play("wait 3.6");
+        string played = RepairShip("Left", 4f) + Play("wait 3.6");
         Assert.Contains("Bell Ring", played);
         Assert.Contains("plays Ship Launch", played);
         Assert.Contains("plays Ship Land", played);
@@ -268,7 +282,7 @@ public class GameTests
         Shown bar = Find("Right Patience");
         Assert.InRange(float.Parse(bar.What, CultureInfo.InvariantCulture), 29.9f, 30.1f);
         Assert.Equal("0.25, 0.75, 0.00", Find("Right Patience Fill").Colour);
-        RepairRightShip();
+        RepairShip("Left", 4f);
         Play("wait 0.1");
         Assert.Equal("100", Find("Score").What);
         Play(Wait(43.2f - Time.time));
@@ -312,27 +326,35 @@ public class GameTests
     }
 
     [Fact]
-    public void PooledShipAsksOnlyForItsNewItemsOnItsNextVisit()
+    public void PooledShipComesBackEmptyFacingItsNewDock()
     {
         Play("wait 6");
-        GameObject ship = ObjectPooler.instance.poolDict.Values.SelectMany(q => q)
-            .Single(s => s.activeSelf && s.GetComponent<ShipBehavior>().SpawnPoint.spawnPointName == "Right SP");
+        List<GameObject> docked = ObjectPooler.instance.poolDict.Values.SelectMany(q => q).Where(s => s.activeSelf).ToList();
+        GameObject ship = docked.Single(s => s.GetComponent<ShipBehavior>().SpawnPoint.spawnPointName == "Right SP");
         Queue<GameObject> pool = ObjectPooler.instance.poolDict.Values.Single(q => q.Contains(ship));
-        RepairRightShip();
+        List<string> colours = docked.Select(s => ObjectPooler.instance.poolDict.Single(p => p.Value.Contains(s)).Key).ToList();
+        FieldInfo shipData = typeof(ShipManager).GetField("_shipData", BindingFlags.Instance | BindingFlags.NonPublic);
+        var data = (List<ShipSO>)shipData.GetValue(ShipManager.instance);
 
-        // The next ship is this one again: its pool sends it first and its data is the only one.
+        // The right dock's next ship comes from the pool that neither docked ship is from.
+        shipData.SetValue(ShipManager.instance, data.Where(d => !colours.Contains(d.color)).ToList());
+        RepairShip("Left", 4f);
+        Play("wait 3.6");
+        Assert.False(ship.activeSelf);
+
+        // The left dock's next ship is this one: its pool sends it first and its data is the only one.
         while (pool.Peek() != ship)
         {
             pool.Enqueue(pool.Dequeue());
         }
-        FieldInfo shipData = typeof(ShipManager).GetField("_shipData", BindingFlags.Instance | BindingFlags.NonPublic);
-        var data = (List<ShipSO>)shipData.GetValue(ShipManager.instance);
         shipData.SetValue(ShipManager.instance, data.Where(d => d.shipName == ship.GetComponent<ShipBehavior>().ShipName).ToList());
+        RepairShip("Right", -4f);
         Play("wait 9");
         Assert.True(ship.activeSelf);
+        Assert.Equal(0f, ship.transform.localRotation.eulerAngles.y);
         var asked = (List<BrokenItemsSO>)typeof(ShipBehavior).GetField("_activeBrokenItemsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ship.GetComponent<ShipBehavior>());
-        Assert.Equal(Look().Count(s => s.Name.StartsWith("Left Item ")), asked.Count);
-        Assert.Contains("Bell Ring", RepairRightShip() + Play("wait 3.6"));
+        Assert.Equal(Look().Count(s => s.Name.StartsWith("Right Item ")), asked.Count);
+        Assert.Contains("Bell Ring", RepairShip("Right", -4f) + Play("wait 3.6"));
         Assert.False(ship.activeSelf);
     }
 }
