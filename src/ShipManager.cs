@@ -61,11 +61,11 @@ public class ShipManager : MonoBehaviour
     {
         var randomSpawnPoint = UnityEngine.Random.Range(0, (_spawnPointList.Count));
         // Picks a random ship entry; the upper bound is exclusive.
-        var storedEnumValue = UnityEngine.Random.Range(0, (_shipData.Count));
+        var shipDataRandom = UnityEngine.Random.Range(0, (_shipData.Count));
 
         if (_spawnPointList[randomSpawnPoint].isOccupied == false)
         {
-            ObjectPooler.instance.SpawnFromPool(_shipData[storedEnumValue].color, _spawnPointList[randomSpawnPoint].gameObject.transform.position, _spawnPointList[randomSpawnPoint], _spawnPointList[randomSpawnPoint].dockGameObject, _shipData[storedEnumValue]);
+            ObjectPooler.instance.SpawnFromPool(_shipData[shipDataRandom].color, _spawnPointList[randomSpawnPoint].gameObject.transform.position, _spawnPointList[randomSpawnPoint], _spawnPointList[randomSpawnPoint].dockGameObject, _shipData[shipDataRandom]);
         }
         else
         {
@@ -73,14 +73,14 @@ public class ShipManager : MonoBehaviour
             {
                 if (_spawnPointList[0].isOccupied == false)
                 {
-                    ObjectPooler.instance.SpawnFromPool(_shipData[storedEnumValue].color, _spawnPointList[0].gameObject.transform.position, _spawnPointList[0], _spawnPointList[0].dockGameObject, _shipData[storedEnumValue]);
+                    ObjectPooler.instance.SpawnFromPool(_shipData[shipDataRandom].color, _spawnPointList[0].gameObject.transform.position, _spawnPointList[0], _spawnPointList[0].dockGameObject, _shipData[shipDataRandom]);
                 }
             }
             else
             {
                 if (_spawnPointList[1].isOccupied == false)
                 {
-                    ObjectPooler.instance.SpawnFromPool(_shipData[storedEnumValue].color, _spawnPointList[1].gameObject.transform.position, _spawnPointList[1], _spawnPointList[1].dockGameObject, _shipData[storedEnumValue]);
+                    ObjectPooler.instance.SpawnFromPool(_shipData[shipDataRandom].color, _spawnPointList[1].gameObject.transform.position, _spawnPointList[1], _spawnPointList[1].dockGameObject, _shipData[shipDataRandom]);
                 }
             }
         }
