@@ -149,17 +149,17 @@ public class ShipBehavior : MonoBehaviour
     /// <param name="player">the player's current collider tag</param>
     private void CheckAllFixedItems(string player)
     {
-        int j = 0;
+        int fixedItemsCount = 0;
         for (int i = 0; i < _fixedItemsList.Count; i++)
         {
             if (_fixedItemsList[i] == true)
             {
-                j++;
+                fixedItemsCount++;
                 UIManger.instance.ResetUI(player);
                 UIManger.instance.FixItemUI(_spawnPoint.spawnPointName, i);
             }
         }
-        if (j == _fixedItemsList.Count)
+        if (fixedItemsCount == _fixedItemsList.Count)
         {
             Despawn();
         }
