@@ -103,7 +103,7 @@ public class CrateBehavior : MonoBehaviour
         {
             if(_keyObjectPrompt.transform.GetChild(i) != null)
             {
-                _keyObjectPrompt.transform.GetChild(i).GetComponent<CrateKeyObjectBehavior>().SetSprite(_keyCombo[i].ToString());
+                _keyObjectPrompt.transform.GetChild(i).GetComponent<CrateKeyObjectBehavior>().SetSprite(_keyCombo[i]);
             }
         }
     }
@@ -126,12 +126,12 @@ public class CrateBehavior : MonoBehaviour
     /// </summary>
     public void CheckPressedButton(string input)
     {
-        if (_keyCombo[_buttonCounter].Equals(input) && _buttonCounter <= 4)
+        if (_keyCombo[_buttonCounter].Equals(input) && _buttonCounter <= _keyCombo.Length)
         {
             _keyObjectPrompt.transform.GetChild(_buttonCounter).gameObject.GetComponent<CrateKeyObjectBehavior>().CorrectInput(input);
             _buttonCounter++;
 
-            if (_buttonCounter == 4)
+            if (_buttonCounter == _keyCombo.Length)
             {
                 // The item is given straight away. The prompt hides 0.15 s later so the last
                 // pressed-key sprite stays visible briefly.
@@ -163,7 +163,7 @@ public class CrateBehavior : MonoBehaviour
             {
                 if (_keyObjectPrompt.transform.GetChild(i) != null)
                 {
-                    _keyObjectPrompt.transform.GetChild(i).GetComponent<CrateKeyObjectBehavior>().SetSprite(_keyCombo[i].ToString());
+                    _keyObjectPrompt.transform.GetChild(i).GetComponent<CrateKeyObjectBehavior>().SetSprite(_keyCombo[i]);
                 }
             }
         }
