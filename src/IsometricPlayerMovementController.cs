@@ -38,12 +38,10 @@ public class IsometricPlayerMovementController : MonoBehaviour
 	{
         // Calculate movement.
         Vector2 position = rbody.position;
-        float h = _xAxis;
-        float v = _yAxis;
 
         // Clamping stops diagonals being faster: input (1,1) becomes about (0.707,0.707) before
         // scaling.
-        Vector2 direction = Vector2.ClampMagnitude(new Vector2(h, v), 1f) * movementSpeed;
+        Vector2 direction = Vector2.ClampMagnitude(new Vector2(_xAxis, _yAxis), 1f) * movementSpeed;
         
         Vector2 newPosition = position + direction * Time.fixedDeltaTime;
 
