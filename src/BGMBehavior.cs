@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Attach to most singleton in scene that's always active
-/// (in case stage %1 becomes a scene)
+/// (in case the stage becomes a scene)
 /// START OF NORMAL MUSIC PLAYED AT THE START OF EVERY ROUND
 /// </summary>
 public class BGMBehavior : MonoBehaviour
